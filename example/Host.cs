@@ -153,10 +153,10 @@ public class Host
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         var command = words.FirstOrDefault();
-        var named = words.Skip(1).Select(GameObject.Find).ToArray();
         if (command == "quit")
             return false;
-        if (command is "click" or "hover" or "leave" or "press" or "drag" && (named.Length == 0 || named.Contains(null)))
+        var named = command is "click" or "hover" or "leave" or "press" or "drag" ? words.Skip(1).Select(GameObject.Find).ToArray() : null;
+        if (named != null && (named.Length == 0 || named.Contains(null)))
             Console.WriteLine("No active object named: " + string.Join(" ", words.Skip(1)));
         else if (command == "walk")
             player.transform.position = new Vector2(float.Parse(words[1]), float.Parse(words[2]));
