@@ -180,7 +180,7 @@ namespace UnityEngine
             var now = new HashSet<(Collider2D, Collider2D)>();
             foreach (var a in colliders)
                 foreach (var b in colliders)
-                    if (a != b && Engine.Near(a, b.transform.position, 0.5f))
+                    if (a != b && Near(a, b.transform.position, 0.5f))
                     {
                         now.Add((a, b));
                         if (!touching.Contains((a, b))) a.gameObject.SendMessage("OnTriggerEnter2D", b);
